@@ -412,7 +412,7 @@ namespace Argos_3D_P100_Visualizer
             this.lblFrameCounter.Location = new System.Drawing.Point(899, 20);
             this.lblFrameCounter.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
             this.lblFrameCounter.Name = "lblFrameCounter";
-            this.lblFrameCounter.Size = new System.Drawing.Size(92, 17);
+            this.lblFrameCounter.Size = new System.Drawing.Size(92, 18);
             this.lblFrameCounter.TabIndex = 10;
             this.lblFrameCounter.Text = "0";
             this.lblFrameCounter.TextAlign = System.Drawing.ContentAlignment.TopRight;
@@ -853,7 +853,7 @@ namespace Argos_3D_P100_Visualizer
             this.lblFramerateRecv.Location = new System.Drawing.Point(770, 20);
             this.lblFramerateRecv.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
             this.lblFramerateRecv.Name = "lblFramerateRecv";
-            this.lblFramerateRecv.Size = new System.Drawing.Size(89, 17);
+            this.lblFramerateRecv.Size = new System.Drawing.Size(89, 18);
             this.lblFramerateRecv.TabIndex = 10;
             this.lblFramerateRecv.Text = "0";
             this.lblFramerateRecv.TextAlign = System.Drawing.ContentAlignment.TopRight;
@@ -864,7 +864,7 @@ namespace Argos_3D_P100_Visualizer
             this.lblFramerateDrawn.Location = new System.Drawing.Point(793, 43);
             this.lblFramerateDrawn.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
             this.lblFramerateDrawn.Name = "lblFramerateDrawn";
-            this.lblFramerateDrawn.Size = new System.Drawing.Size(66, 17);
+            this.lblFramerateDrawn.Size = new System.Drawing.Size(66, 18);
             this.lblFramerateDrawn.TabIndex = 10;
             this.lblFramerateDrawn.Text = "0";
             this.lblFramerateDrawn.TextAlign = System.Drawing.ContentAlignment.TopRight;
@@ -876,7 +876,7 @@ namespace Argos_3D_P100_Visualizer
             this.lblTemperature.Location = new System.Drawing.Point(752, 66);
             this.lblTemperature.Margin = new System.Windows.Forms.Padding(4, 0, 4, 0);
             this.lblTemperature.Name = "lblTemperature";
-            this.lblTemperature.Size = new System.Drawing.Size(107, 17);
+            this.lblTemperature.Size = new System.Drawing.Size(107, 18);
             this.lblTemperature.TabIndex = 10;
             this.lblTemperature.Text = "0";
             this.lblTemperature.TextAlign = System.Drawing.ContentAlignment.TopRight;

@@ -1196,7 +1196,13 @@ namespace Argos_3D_P100_Visualizer
 
         private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            System.Diagnostics.Process.Start("https://support.vendor.example/wiki/PMDSDK_/_PMDMDK_User_Manual");
+            string url = "https://support.vendor.example/wiki/PMDSDK_/_PMDMDK_User_Manual";
+            // Mono does not open an address through the shell, so on Linux it is handed to
+            // xdg-open.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                System.Diagnostics.Process.Start("xdg-open", url);
+            else
+                System.Diagnostics.Process.Start(url);
         }
 
         private void pictureBox1_Click(object sender, EventArgs e)
