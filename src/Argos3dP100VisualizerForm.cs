@@ -78,10 +78,12 @@ namespace Argos_3D_P100_Visualizer
 
             // - initialize form
             InitializeComponent();
-            tbChannel1RangeMin.Text = Properties.Settings.Default.range_min_ch1;
+            // Each maximum is restored before its minimum: the minimum's handler re-runs the
+            // maximum's, which saves whatever the maximum box holds at that moment.
             tbChannel1RangeMax.Text = Properties.Settings.Default.range_max_ch1;
-            tbChannel2RangeMin.Text = Properties.Settings.Default.range_min_ch2;
+            tbChannel1RangeMin.Text = Properties.Settings.Default.range_min_ch1;
             tbChannel2RangeMax.Text = Properties.Settings.Default.range_max_ch2;
+            tbChannel2RangeMin.Text = Properties.Settings.Default.range_min_ch2;
             txtStatsFrameCount.Text = Properties.Settings.Default.buffer_length_stat;
             this.tbCustomRegAddr.Text = Properties.Settings.Default.reg_addr;
             this.txtSrcProcCmd.Text = Properties.Settings.Default.src_proc_cmd;
@@ -163,9 +165,10 @@ namespace Argos_3D_P100_Visualizer
         /// <summary>
         /// Thread that processes the source data
         /// </summary>
+        private bool abortHandlerThreads = false;
         private void sourceDataHandler()
         {
-            while (true)
+            while (abortHandlerThreads == false)
             {
                 sourceDataQueueSem.WaitOne();
                 while (sourceDataQueue.Count > 0)
@@ -306,7 +309,7 @@ namespace Argos_3D_P100_Visualizer
         /// </summary>
         private void frameHandler()
         {
-            while (true)
+            while (abortHandlerThreads == false)
             {
                 frameQueueSem.WaitOne();
                 while (frameQueue.Count > 0)
@@ -1012,8 +1015,15 @@ namespace Argos_3D_P100_Visualizer
         {
 
             // The source handler is stopped before disconnecting, so it no longer calls
-            // pmd_sdk.getData while the connection is closed and set to null.
-            sourceDataHandlerThread.Abort();
+            // pmd_sdk.getData while the connection is closed and set to null. The handler threads
+            // are asked to leave their loops instead of being aborted, which can crash Mono, and
+            // events are pumped meanwhile so that an Invoke of theirs can finish.
+            abortHandlerThreads = true;
+            sourceDataQueueSem.Release();
+            while (sourceDataHandlerThread.IsAlive)
+            {
+                Application.DoEvents();
+            }
 
             // - stop connection to visualization service and data streaming thread
             if (pmd_sdk != null)
@@ -1021,7 +1031,11 @@ namespace Argos_3D_P100_Visualizer
                 connectionTogglePmdSdk();
             }
 
-            frameHandlerThread.Abort();
+            frameQueueSem.Release();
+            while (frameHandlerThread.IsAlive)
+            {
+                Application.DoEvents();
+            }
 
             // - wait until streamReceiverThread finished
             if (streamReceiverThread != null)
