@@ -429,50 +429,50 @@ int pmdCalcFlags(unsigned hnd, uint32_t *data, unsigned maxLen, PMDDataDescripti
     return PMD_OK;
 }
 
-int pmdGetValidIntegrationTime(unsigned hnd, unsigned *result, unsigned idx, int w, unsigned t)
+/* checks the handle and the sequence index of the integration time and frequency calls */
+static int bad_sequence(unsigned hnd, unsigned idx)
 {
     if (bad_handle(hnd))
         return fail(PMD_INVALID_VALUE, NULL, 0, "Unknown handle %u", hnd);
     if (idx >= SEQUENCES)
         return fail(PMD_INVALID_VALUE, NULL, 0, "No sequence %u", idx);
-    return snap(result, w, t, INT_TIME_MIN, cam.int_time_max, INT_TIME_STEP);
+    return PMD_OK;
+}
+
+/* stores t in the sequence's register when it is one of the valid values */
+static int set_sequence_value(unsigned hnd, unsigned idx, int field, unsigned t, unsigned lo, unsigned hi, unsigned step)
+{
+    unsigned valid = 0;
+    int error = bad_sequence(hnd, idx);
+
+    if (error != PMD_OK)
+        return error;
+    if (snap(&valid, CLOSE_TO, t, lo, hi, step) != PMD_OK || valid != t)
+        return fail(PMD_INVALID_VALUE, NULL, 0, "Invalid value %u (%u..%u in steps of %u)", t, lo, hi, step);
+    *seq_reg(idx, field) = t;
+    return PMD_OK;
+}
+
+int pmdGetValidIntegrationTime(unsigned hnd, unsigned *result, unsigned idx, int w, unsigned t)
+{
+    int error = bad_sequence(hnd, idx);
+    return error != PMD_OK ? error : snap(result, w, t, INT_TIME_MIN, cam.int_time_max, INT_TIME_STEP);
 }
 
 int pmdSetIntegrationTime(unsigned hnd, unsigned idx, unsigned t)
 {
-    unsigned valid;
-
-    if (bad_handle(hnd))
-        return fail(PMD_INVALID_VALUE, NULL, 0, "Unknown handle %u", hnd);
-    if (idx >= SEQUENCES)
-        return fail(PMD_INVALID_VALUE, NULL, 0, "No sequence %u", idx);
-    if (snap(&valid, CLOSE_TO, t, INT_TIME_MIN, cam.int_time_max, INT_TIME_STEP) != PMD_OK || valid != t)
-        return fail(PMD_INVALID_VALUE, NULL, 0, "Invalid integration time %u", t);
-    *seq_reg(idx, SEQ_INT_TIME) = t;
-    return PMD_OK;
+    return set_sequence_value(hnd, idx, SEQ_INT_TIME, t, INT_TIME_MIN, cam.int_time_max, INT_TIME_STEP);
 }
 
 int pmdGetValidModulationFrequency(unsigned hnd, unsigned *result, unsigned idx, int w, unsigned t)
 {
-    if (bad_handle(hnd))
-        return fail(PMD_INVALID_VALUE, NULL, 0, "Unknown handle %u", hnd);
-    if (idx >= SEQUENCES)
-        return fail(PMD_INVALID_VALUE, NULL, 0, "No sequence %u", idx);
-    return snap(result, w, t, MOD_FREQUENCY_MIN, MOD_FREQUENCY_MAX, MOD_FREQUENCY_STEP);
+    int error = bad_sequence(hnd, idx);
+    return error != PMD_OK ? error : snap(result, w, t, MOD_FREQUENCY_MIN, MOD_FREQUENCY_MAX, MOD_FREQUENCY_STEP);
 }
 
 int pmdSetModulationFrequency(unsigned hnd, unsigned idx, unsigned t)
 {
-    unsigned valid;
-
-    if (bad_handle(hnd))
-        return fail(PMD_INVALID_VALUE, NULL, 0, "Unknown handle %u", hnd);
-    if (idx >= SEQUENCES)
-        return fail(PMD_INVALID_VALUE, NULL, 0, "No sequence %u", idx);
-    if (snap(&valid, CLOSE_TO, t, MOD_FREQUENCY_MIN, MOD_FREQUENCY_MAX, MOD_FREQUENCY_STEP) != PMD_OK || valid != t)
-        return fail(PMD_INVALID_VALUE, NULL, 0, "Invalid modulation frequency %u", t);
-    *seq_reg(idx, SEQ_MOD_FREQUENCY) = t;
-    return PMD_OK;
+    return set_sequence_value(hnd, idx, SEQ_MOD_FREQUENCY, t, MOD_FREQUENCY_MIN, MOD_FREQUENCY_MAX, MOD_FREQUENCY_STEP);
 }
 
 int pmdProcessingCommand(unsigned hnd, char *result, unsigned maxLen, const char *cmd)
