@@ -486,15 +486,14 @@ int pmdProcessingCommand(unsigned hnd, char *result, unsigned maxLen, const char
     return fail(PMD_NOT_IMPLEMENTED, result, maxLen, "Command not implemented: %s", cmd);
 }
 
-/* reads a whole decimal (or 0x hex) number; returns 0 when the text is not one */
+/* reads a whole decimal number, as PmdSdk sends them; returns 0 when the text is not one */
 static int number(const char *text, long long *value)
 {
-    int hex = text != NULL && strncmp(text, "0x", 2) == 0;
     char *end;
 
-    if (text == NULL || text[hex ? 2 : 0] == '\0')
+    if (text == NULL || *text == '\0')
         return 0;
-    *value = strtoll(text + (hex ? 2 : 0), &end, hex ? 16 : 10);
+    *value = strtoll(text, &end, 10);
     return *end == '\0';
 }
 
