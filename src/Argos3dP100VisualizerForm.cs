@@ -173,9 +173,18 @@ namespace Argos_3D_P100_Visualizer
                 sourceDataQueueSem.WaitOne();
                 while (sourceDataQueue.Count > 0)
                 {
-                    PmdSdk.SourceDataSTRUCT source = sourceDataQueue.Dequeue();
+                    PmdSdk.SourceDataSTRUCT source;
+                    List<PmdSdk.ContainerSTRUCT> data;
 
-                    List<PmdSdk.ContainerSTRUCT> data = pmd_sdk.getData(source, true);
+                    // A disconnect drops the queued frames under this lock before it closes
+                    // pmd_sdk, so a frame is turned into data only while its connection is open.
+                    lock (sourceDataQueue)
+                    {
+                        if (sourceDataQueue.Count == 0)
+                            break;
+                        source = sourceDataQueue.Dequeue();
+                        data = pmd_sdk.getData(source, true);
+                    }
 
                     // The same cap applies to the frame queue. A frame over the cap counts as not
                     // drawn, and no statistics are taken from it.
@@ -916,6 +925,12 @@ namespace Argos_3D_P100_Visualizer
                 {
                 } while (streamReceiverThread.IsAlive);
                 streamReceiverThread = null;
+
+                // - drop the frames still queued, once sourceDataHandler is out of pmd_sdk.getData
+                lock (sourceDataQueue)
+                {
+                    sourceDataQueue.Clear();
+                }
 
                 // - disconnect from PmdSdk
                 try

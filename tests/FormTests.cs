@@ -61,9 +61,19 @@ namespace Argos_3D_P100_Visualizer.Tests
             {
                 form.WaitConnected();
                 Assert.Equal("Disconnect", form.Text("bttnConnectionToggle"));
+                // a backlog the source handler is still working through when the connection goes
+                // is dropped, not turned into data after the close
+                PmdSdk sdk = form.Get<PmdSdk>("pmd_sdk");
+                PmdSdk.SourceDataSTRUCT source = new PmdSdk.SourceDataSTRUCT { descr = sdk.Update(), sourceData = sdk.getSourceData() };
+                Queue<PmdSdk.SourceDataSTRUCT> queue = form.Get<Queue<PmdSdk.SourceDataSTRUCT>>("sourceDataQueue");
+                lock (queue)
+                    for (int i = 0; i < 10000; i++)
+                        queue.Enqueue(source);
+                form.Get<Semaphore>("sourceDataQueueSem").Release();
                 form.Click("bttnConnectionToggle");
                 FormDriver.WaitFor(() => form.Text("lbConnectionState") == "Disconnected", "the disconnect");
                 Assert.Equal("Connect", form.Text("bttnConnectionToggle"));
+                Assert.Empty(queue);
 
                 PmdSdk other = HoldDevice();
                 form.Click("bttnConnectionToggle");
@@ -73,6 +83,7 @@ namespace Argos_3D_P100_Visualizer.Tests
 
                 form.Click("bttnConnectionToggle");
                 form.WaitConnected();
+                form.WaitFrame();
             }
         }
 
