@@ -143,10 +143,13 @@ namespace Argos_3D_P100_Visualizer
 
                     // - skip adding this image to the queue if there are already
                     // - too many images waiting to be interpreted and drawn on screen
-                    if (sourceDataQueue.Count <= 5)
+                    lock (sourceDataQueue)
                     {
-                        sourceDataQueue.Enqueue(tmpSource);
-                        sourceDataQueueSem.Release();
+                        if (sourceDataQueue.Count <= 5)
+                        {
+                            sourceDataQueue.Enqueue(tmpSource);
+                            sourceDataQueueSem.Release();
+                        }
                     }
                 }
                 catch (Exception ex)
@@ -234,7 +237,10 @@ namespace Argos_3D_P100_Visualizer
                         // and data[1].
                         if (tmpFrame.data.Count == 2)
                         {
-                            frameQueue.Enqueue(tmpFrame);
+                            lock (frameQueue)
+                            {
+                                frameQueue.Enqueue(tmpFrame);
+                            }
                             frameQueueSem.Release();
                         }
 
@@ -325,7 +331,11 @@ namespace Argos_3D_P100_Visualizer
                 {
                     string msg_curr_val_ch1 = "n.a. 0/" + this.statistics_ch1.MaxSize;
                     string msg_curr_val_ch2 = "n.a. 0/" + this.statistics_ch2.MaxSize;
-                    FrameReceivedArgs frame = frameQueue.Dequeue();
+                    FrameReceivedArgs frame;
+                    lock (frameQueue)
+                    {
+                        frame = frameQueue.Dequeue();
+                    }
 
                     if (frame.xRes <= 0 || frame.yRes <= 0)
                     {
@@ -518,9 +528,12 @@ namespace Argos_3D_P100_Visualizer
         private void publish(System.Drawing.Bitmap leftImage, System.Drawing.Bitmap rightImage, UInt16 dataFormat, UInt32 timestamp, UInt16 frameCounter, double mainTemp, double ledTemp, String msg_curr_val_ch1, String msg_curr_val_ch2)
         {
             // The copy gives each PictureBox its own bitmap, separate from the bitmaps this
-            // handler keeps writing into.
-            pbChannel1Image.Image = new Bitmap(leftImage);
-            pbChannel2Image.Image = new Bitmap(rightImage);
+            // handler keeps writing into. The copies shown before are disposed once replaced.
+            using (Image shownDist = pbChannel1Image.Image, shownAmp = pbChannel2Image.Image)
+            {
+                pbChannel1Image.Image = new Bitmap(leftImage);
+                pbChannel2Image.Image = new Bitmap(rightImage);
+            }
 
             if ((dataFormat >> 3) == 0)
             {
@@ -919,10 +932,11 @@ namespace Argos_3D_P100_Visualizer
                 lbConnectionState.Text = "Disconnecting...";
                 this.groupDataInterface.Refresh();
                 abortStreamReceiverThread = true;
-                // This busy-waits on the GUI thread until streamReceiver sees the abort flag and
-                // leaves its loop.
+                // This waits on the GUI thread until streamReceiver sees the abort flag and leaves
+                // its loop. Events are pumped meanwhile, so that its Invoke of an error can finish.
                 do
                 {
+                    Application.DoEvents();
                 } while (streamReceiverThread.IsAlive);
                 streamReceiverThread = null;
 

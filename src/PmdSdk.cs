@@ -1088,13 +1088,9 @@ namespace Argos_3D_P100_Visualizer
 
                 lock (this)
                 {
-                    // The new value is stored before the command runs, so if the command fails,
-                    // the property still reports the new value.
-                    _filterConfig = value;
-
                     // Only bit 8 is looked at: set means the bilateral filter is on, clear means
                     // off. Other bits are stored but not sent.
-                    if ((_filterConfig & 8) > 0)
+                    if ((value & 8) > 0)
                     {
                         byte[] result = new Byte[128];
 
@@ -1120,6 +1116,10 @@ namespace Argos_3D_P100_Visualizer
                             throw new Exception(statusMsg);
                         }
                     }
+
+                    // The new value is stored only once its command has succeeded, so a failed
+                    // command can be sent again with the same value.
+                    _filterConfig = value;
                 }
             }
         }

@@ -84,6 +84,15 @@ namespace Argos_3D_P100_Visualizer.Tests
                 form.Click("bttnConnectionToggle");
                 form.WaitConnected();
                 form.WaitFrame();
+
+                // a camera lost while streaming: the receiver is left waiting to show its error
+                // when Disconnect begins, and Disconnect still finishes
+                form.Get<PmdSdk>("pmd_sdk").Close();
+                FormDriver.WaitFor(() => form.Text("lbConnectionState").StartsWith("Update failed!"), "the lost camera");
+                form.Click("bttnConnectionToggle");
+                Thread.Sleep(300);
+                FormDriver.WaitFor(() => form.Text("bttnConnectionToggle") == "Connect", "the disconnect");
+                Assert.StartsWith("Connection disrupted: PmdSdk Close failed!", form.Text("lbConnectionState"));
             }
         }
 
