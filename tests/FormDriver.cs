@@ -79,8 +79,9 @@ namespace Argos_3D_P100_Visualizer.Tests
 
         /// <summary>
         /// Runs the action, answers the message box it opens and gives the box's caption and text.
+        /// whileShown runs while the box is still open.
         /// </summary>
-        public static string AnswerMessageBox(Action action, DialogResult answer)
+        public static string AnswerMessageBox(Action action, DialogResult answer, Action whileShown = null)
         {
             string shown = null;
             using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
@@ -92,6 +93,7 @@ namespace Argos_3D_P100_Visualizer.Tests
                     if (box != null && shown == null)
                     {
                         shown = box.Text + ": " + box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+                        whileShown?.Invoke();
                         box.DialogResult = answer;
                     }
                 };

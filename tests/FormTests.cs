@@ -422,9 +422,11 @@ namespace Argos_3D_P100_Visualizer.Tests
                 Assert.Equal(Color.Orange, form.Get<Label>("lblTemperature").ForeColor);
 
                 form.Type("tbTint", "2500");
-                string warning = FormDriver.AnswerMessageBox(() => form.Click("bttnTintSet"), DialogResult.OK);
+                // the label is red while the warning is open; the safe time cools the LED at once
+                Color shown = Color.Empty;
+                string warning = FormDriver.AnswerMessageBox(() => form.Click("bttnTintSet"), DialogResult.OK, () => shown = form.Get<Label>("lblTemperature").ForeColor);
                 Assert.StartsWith("Warning: The temperature is dangerously high.", warning);
-                Assert.Equal(Color.Red, form.Get<Label>("lblTemperature").ForeColor);
+                Assert.Equal(Color.Red, shown);
                 Assert.Equal(100, Register(form, Addr.Sequence0IntTime));
             }
         }
