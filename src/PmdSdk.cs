@@ -383,20 +383,20 @@ namespace Argos_3D_P100_Visualizer
 
         private uint hndl = 0;
         private ImageDataFormatModes _imageMode;
-        private int k;
+        private int _xres;
 
         public int Xres
         {
-            get { return k; }
-            private set { k = value; }
+            get { return _xres; }
+            private set { _xres = value; }
         }
 
-        private int l;
+        private int _yres;
 
         public int Yres
         {
-            get { return l; }
-            private set { l = value; }
+            get { return _yres; }
+            private set { _yres = value; }
         }
 
         private string statusMsg = "";
