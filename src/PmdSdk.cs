@@ -567,14 +567,14 @@ namespace Argos_3D_P100_Visualizer
                     // Subtracting 10 * sequence folds every sequence onto the Sequence0 addresses,
                     // so 129 is Sequence0IntTime. Example: 149 - 20 = 129, so Sequence2IntTime is
                     // routed to SetIntegrationTime with sequence 2.
-                    if ((int)addr - 10 * sequence == 129)
+                    if ((int)addr - 10 * sequence == (int)AddressRegistersPmdSdk.Sequence0IntTime)
                     {
                         SetIntegrationTime(value, sequence);
                         return;
                     }
                     // 130 is Sequence0ModFrequency after folding. Like integration time, it goes
                     // through the validating setter and not through a raw register write.
-                    if ((int)addr - 10 * sequence == 130)
+                    if ((int)addr - 10 * sequence == (int)AddressRegistersPmdSdk.Sequence0ModFrequency)
                     {
                         SetModulationFrequency(value, sequence);
                         return;
@@ -582,7 +582,7 @@ namespace Argos_3D_P100_Visualizer
                     // 134 is Sequence0DistanceOffset after folding. Offsets are sent as "SetOffset
                     // <sequence> <value>", and every other per-sequence field becomes a raw
                     // SetRegister on its own address.
-                    if ((int)addr - 10 * sequence == 134)
+                    if ((int)addr - 10 * sequence == (int)AddressRegistersPmdSdk.Sequence0DistanceOffset)
                     {
                         cmd = "SetOffset " + sequence + " " + value;
                     }
@@ -733,7 +733,7 @@ namespace Argos_3D_P100_Visualizer
                 sequence = ((int)addr - (int)AddressRegistersPmdSdk.Sequence0PllSelect) / 10;
                 // Distance offsets are read through GetOffset with the sequence index. All other
                 // per-sequence fields are read by absolute register address.
-                if ((int)addr - 10 * sequence == 134)
+                if ((int)addr - 10 * sequence == (int)AddressRegistersPmdSdk.Sequence0DistanceOffset)
                 {
                     cmd = "GetOffset " + sequence + " ";
                 }
