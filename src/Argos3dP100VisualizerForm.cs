@@ -202,7 +202,7 @@ namespace Argos_3D_P100_Visualizer
                                 // The header timestamp is multiplied by 1000 before it is stored
                                 // in the 32-bit field, which wraps if the product exceeds
                                 // UInt32.MaxValue.
-                                tmpFrame.timeStamp = 1000 * (uint)(data[0].header[PmdSdk.ContainerHeaderENUM.TimeStamp]);
+                                tmpFrame.timeStamp = 1000 * data[0].header[PmdSdk.ContainerHeaderENUM.TimeStamp];
                             }
                             if (data[0].header.ContainsKey(PmdSdk.ContainerHeaderENUM.FrameCounter))
                             {
@@ -357,10 +357,10 @@ namespace Argos_3D_P100_Visualizer
 
 
 
-                    if (((int)frame.dataFormat & 0xfff8) == 0 ||
-                        ((int)frame.dataFormat & 0xfff8) == 24 ||
-                        ((int)frame.dataFormat & 0xfff8) == 32 ||
-                        ((int)frame.dataFormat & 0xfff8) == 48)
+                    if ((frame.dataFormat & 0xfff8) == 0 ||
+                        (frame.dataFormat & 0xfff8) == 24 ||
+                        (frame.dataFormat & 0xfff8) == 32 ||
+                        (frame.dataFormat & 0xfff8) == 48)
                     {
                         // The checks use > 0 rather than >= 0, so column 0 and row 0 never show a
                         // current value.
@@ -396,7 +396,7 @@ namespace Argos_3D_P100_Visualizer
                                     // Scales the distance so that offsetDist maps to 0 and
                                     // offsetDist + scaleDist maps to 65535. Example: with offset 0
                                     // and scale 3500, a reading of 1750 mm gives 32768.
-                                    Int64 val = (Int64)(Convert.ToInt64((frame.data[0][i] - offsetDist) * 65535.0 / scaleDist));
+                                    Int64 val = Convert.ToInt64((frame.data[0][i] - offsetDist) * 65535.0 / scaleDist);
                                     // Clamping keeps readings outside the chosen range at the end
                                     // colours instead of letting them wrap through the byte casts
                                     // below.
@@ -450,9 +450,9 @@ namespace Argos_3D_P100_Visualizer
                     }
 
                     // - extract amplitudes
-                    if (((int)frame.dataFormat & 0xfff8) == 0 ||
-                        ((int)frame.dataFormat & 0xfff8) == 32 ||
-                        ((int)frame.dataFormat & 0xfff8) == 48)
+                    if ((frame.dataFormat & 0xfff8) == 0 ||
+                        (frame.dataFormat & 0xfff8) == 32 ||
+                        (frame.dataFormat & 0xfff8) == 48)
                     {
                         int ch2_idx = 1;
 
@@ -468,15 +468,15 @@ namespace Argos_3D_P100_Visualizer
                                 // Amplitude uses the same 0..65535 scaling as distance, and the
                                 // high byte becomes the grey level. Example: offset 0, scale 2500,
                                 // amplitude 1250 gives 32767, which shifts to grey 127.
-                                Int64 val_ch2 = (Int64)(Convert.ToInt64((frame.data[ch2_idx][i] - offsetAmp) * 65535.0 / scaleAmp));
+                                Int64 val_ch2 = Convert.ToInt64((frame.data[ch2_idx][i] - offsetAmp) * 65535.0 / scaleAmp);
                                 byte val;
                                 if (val_ch2 >= 65535) { val = 255; }
                                 else if (val_ch2 <= 0) { val = 0; }
                                 else
                                 { val = (byte)((val_ch2 >> 8)); }
-                                dataCh2.Add((byte)val);
-                                dataCh2.Add((byte)val);
-                                dataCh2.Add((byte)val);
+                                dataCh2.Add(val);
+                                dataCh2.Add(val);
+                                dataCh2.Add(val);
                                 i++;
                             }
                         }
@@ -489,12 +489,10 @@ namespace Argos_3D_P100_Visualizer
                         // padding. This matches the locked stride only when xRes * 3 is a multiple
                         // of 4.
                         var lockedBitmap = imgDist.LockBits(new Rectangle(0, 0, imgDist.Width, imgDist.Height), ImageLockMode.ReadWrite, imgDist.PixelFormat);
-                        System.IntPtr ptr = lockedBitmap.Scan0;
                         Marshal.Copy(dataCh1.ToArray(), 0, lockedBitmap.Scan0, dataCh1.Count);
                         imgDist.UnlockBits(lockedBitmap);
 
                         lockedBitmap = imgAmp.LockBits(new Rectangle(0, 0, imgAmp.Width, imgAmp.Height), ImageLockMode.ReadWrite, imgAmp.PixelFormat);
-                        ptr = lockedBitmap.Scan0;
                         Marshal.Copy(dataCh2.ToArray(), 0, lockedBitmap.Scan0, dataCh2.Count);
                         imgAmp.UnlockBits(lockedBitmap);
 
@@ -502,7 +500,7 @@ namespace Argos_3D_P100_Visualizer
                         framesDrawnCounter++;
                         // Invoke blocks until publish has run on the GUI thread. publish copies
                         // both bitmaps, so this thread can overwrite them on the next frame.
-                        this.Invoke(new publishDelegate(publish), imgDist, imgAmp, frame.dataFormat, frame.timeStamp, frame.frameCounter, Convert.ToDouble(frame.mainTemp), Convert.ToDouble(frame.ledTemp), msg_curr_val_ch1, msg_curr_val_ch2);
+                        this.Invoke(new publishDelegate(publish), imgDist, imgAmp, frame.dataFormat, frame.timeStamp, frame.frameCounter, frame.mainTemp, frame.ledTemp, msg_curr_val_ch1, msg_curr_val_ch2);
                     }
                     catch (System.Exception)
                     {
@@ -892,8 +890,6 @@ namespace Argos_3D_P100_Visualizer
         private delegate void connectionTogglePmdSdkDelegate();
         private void connectionTogglePmdSdk()
         {
-            Exception ex;
-
             // - start connection
             if (pmd_sdk == null)
             {
@@ -915,10 +911,8 @@ namespace Argos_3D_P100_Visualizer
                     bttnConnectionToggle.Text = "Disconnect";
                     lbConnectionState.Text = "Connected: " + pmd_sdk.getDevicePonSn();
                 }
-                catch (Exception ex2)
+                catch (Exception ex)
                 {
-                    ex = ex2;
-
                     // - update GUI
                     bttnConnectionToggle.Text = "Connect";
                     lbConnectionState.Text = "Could not connect: " + ex.Message;
@@ -954,10 +948,8 @@ namespace Argos_3D_P100_Visualizer
                     // - update GUI
                     lbConnectionState.Text = "Disconnected";
                 }
-                catch (Exception ex2)
+                catch (Exception ex)
                 {
-                    ex = ex2;
-
                     // - update GUI
                     lbConnectionState.Text = "Connection disrupted: " + ex.Message;
                 }
